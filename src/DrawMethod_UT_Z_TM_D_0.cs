@@ -21,7 +21,7 @@ namespace DrawMethod_UT_Z_TM_D_0
                    double w = d["W"];
 
                    double start_y = 5;
-                   double w_tan = d["P"] * Math.PI / 180; ;
+                   double w_tan = d["P"] * Math.PI / 180;
                    double beta = d["a"] * Math.PI / 180;
 
                    // Both rises scale a horizontal width by 1/cos(|90° - a|) and then by tan(P).
