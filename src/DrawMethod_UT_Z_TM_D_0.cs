@@ -21,17 +21,17 @@ namespace DrawMethod_UT_Z_TM_D_0
                    double w = d["W"];
 
                    double start_y = 5;
-                   double w_tan = d["P"] * Math.PI / 180;
+                   double slope_angle = d["P"] * Math.PI / 180;
                    double beta = d["a"] * Math.PI / 180;
 
                    // Both rises scale a horizontal width by 1/cos(|90° - a|) and then by tan(P).
                    // When a = 90° the divisor is 1, so with P = 45°, W = 10 and TMW1 = 4 this
                    // gives 5 + 6 = 11.
-                   double TML1_2 = start_y + (w / Math.Cos(Math.Abs(Math.PI / 2 - beta)) - TMW1 / Math.Cos(Math.Abs(Math.PI / 2 - beta))) * Math.Tan(w_tan);
+                   double TML1_2 = start_y + (w / Math.Cos(Math.Abs(Math.PI / 2 - beta)) - TMW1 / Math.Cos(Math.Abs(Math.PI / 2 - beta))) * Math.Tan(slope_angle);
                    double tmw_all = TMW1 + TMW2;
                    // TML2_2 drops from TML1_2 by the extra run from TMW1 out to TMW1 + TMW2 along
                    // the same slope, so the outer outline sits lower than the inner one.
-                   double TML2_2 = TML1_2 - (tmw_all / Math.Cos(Math.Abs(Math.PI / 2 - beta)) - TMW1 / Math.Cos(Math.Abs(Math.PI / 2 - beta))) * Math.Tan(w_tan);
+                   double TML2_2 = TML1_2 - (tmw_all / Math.Cos(Math.Abs(Math.PI / 2 - beta)) - TMW1 / Math.Cos(Math.Abs(Math.PI / 2 - beta))) * Math.Tan(slope_angle);
 
                    double TML1_D = TML1 / Math.Cos(Math.Abs(Math.PI / 2 - beta));
                    double TML2_D = TML2 / Math.Cos(Math.Abs(Math.PI / 2 - beta));
