@@ -47,7 +47,7 @@ namespace DrawMethod_UT_Z_TM_D_0
 
                    // This outline lies in the plane x = -(TMW1 + TMW2). It is TMH1 tall, and its
                    // top sits at TML2_2 - start_y.
-                   var pt_up_low = new Point[]
+                   var pt_outer = new Point[]
                    {
                         new Point(- tmw_all,  TMW2_D - TML2_D, TML2_2 - start_y),
                         new Point(- tmw_all,  TMW2_D + TML1_D, TML2_2 - start_y),
@@ -56,7 +56,7 @@ namespace DrawMethod_UT_Z_TM_D_0
 
                    };
 
-                   var pt_low_up = new Point[]
+                   var pt_inner = new Point[]
                    {
                        new Point(- TMW1,  TMW1_D - TML2_D, TML1_2 - start_y),
                        new Point(- TMW1,  TMW1_D + TML1_D, TML1_2 - start_y),
@@ -68,8 +68,8 @@ namespace DrawMethod_UT_Z_TM_D_0
 
                    // The Point arrays are passed by ref to their first element, so each array must
                    // stay as it is until the call returns.
-                   var t1 = CCreateObject.CreatePline(ref pt_up_low[0], pt_up_low.Length, is_close: true);
-                   var t2 = CCreateObject.CreatePline(ref pt_low_up[0], pt_low_up.Length, is_close: true);
+                   var t1 = CCreateObject.CreatePline(ref pt_outer[0], pt_outer.Length, is_close: true);
+                   var t2 = CCreateObject.CreatePline(ref pt_inner[0], pt_inner.Length, is_close: true);
 
                    var t_back = new ulong[] { t1, t2 };
 
